@@ -458,6 +458,42 @@ namespace DSDLib
 		[global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
 		[global::System.Runtime.InteropServices.DispIdAttribute(23)]
 		public virtual extern int SetPatientName([global::System.Runtime.InteropServices.MarshalAsAttribute((global::System.Runtime.InteropServices.UnmanagedType)((global::System.Runtime.InteropServices.UnmanagedType)global::System.Runtime.InteropServices.UnmanagedType.BStr))] string patientName);
+
+		/// <summary>
+		/// The events have no bodies here: the runtime routes them to the event provider named by
+		/// _DDsdEvents_Event's ComEventInterfaceAttribute.
+		/// </summary>
+		public virtual extern event global::DSDLib._DDsdEvents_EndOfImageEventHandler EndOfImage;
+
+		public virtual extern event global::DSDLib._DDsdEvents_StatusEventEventHandler StatusEvent;
+
+		public virtual extern event global::DSDLib._DDsdEvents_MCStatusEventEventHandler MCStatusEvent;
+	}
+
+	/// <summary>
+	/// Coclass interface, so that callers write new Dsd() and get the control with both its methods
+	/// and its events; CoClass tells the compiler which class to create.
+	/// </summary>
+	[global::System.Runtime.InteropServices.ComImportAttribute()]
+	[global::System.Runtime.InteropServices.GuidAttribute("F56A37C3-7049-11D0-9A3F-00C095ED7DD4")]
+	[global::System.Runtime.InteropServices.CoClassAttribute(typeof(global::DSDLib.DsdClass))]
+	public interface Dsd : global::DSDLib._DDsd, global::DSDLib._DDsdEvents_Event
+	{
+	}
+
+	/// <summary>
+	/// .NET face of the source interface: the attribute tells a runtime which provider class to
+	/// create for a COM object when the first handler is added.
+	/// </summary>
+	[global::System.Runtime.InteropServices.ComEventInterfaceAttribute(typeof(global::DSDLib._DDsdEvents), typeof(global::DSDLib._DDsdEvents_EventProvider))]
+	[global::System.Runtime.InteropServices.ComVisibleAttribute(false)]
+	public interface _DDsdEvents_Event
+	{
+		event global::DSDLib._DDsdEvents_EndOfImageEventHandler EndOfImage;
+
+		event global::DSDLib._DDsdEvents_StatusEventEventHandler StatusEvent;
+
+		event global::DSDLib._DDsdEvents_MCStatusEventEventHandler MCStatusEvent;
 	}
 
 	/// <summary>

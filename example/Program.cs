@@ -1,0 +1,53 @@
+namespace DsdExample
+{
+	/// <summary>
+	/// Drives the scanner control the way a program that uses DSDLib would: open, set up, scan and
+	/// read each image, then close. Arguments: patient name, image store, pixel size in µm, scans.
+	/// </summary>
+	public static class Program
+	{
+		/// <summary>
+		/// Every call's result is printed, since the control reports failures as return codes
+		/// rather than exceptions.
+		/// </summary>
+		public static int Main(string[] args)
+		{
+			if (args.Length < 4)
+			{
+				global::System.Console.Error.WriteLine("usage: DsdExample.exe <patient name> <image store> <pixel size um> <scans>");
+				return 2;
+			}
+			string patientName = args[0];
+			string imageStore = args[1];
+			int pixelSize = int.Parse(args[2]);
+			int scans = int.Parse(args[3]);
+
+			global::DSDLib.Dsd dsd = new global::DSDLib.Dsd();
+			global::System.Console.WriteLine("OpenScanner: " + dsd.OpenScanner(1, 0, imageStore));
+			global::System.Console.WriteLine("SetImageStore: " + dsd.SetImageStore(imageStore));
+			global::System.Console.WriteLine("GetImageStore: " + dsd.GetImageStore());
+			global::System.Console.WriteLine("SetPatientName: " + dsd.SetPatientName(patientName));
+			global::System.Console.WriteLine("SetPixelSize: " + dsd.SetPixelSize(pixelSize));
+			global::System.Console.WriteLine("GetPixelSize: " + dsd.GetPixelSize());
+			global::System.Console.WriteLine("ReserveDevice: " + dsd.ReserveDevice(0));
+			for (int scan = 1; scan <= scans; scan++)
+			{
+				global::System.Console.WriteLine("ActivateScan: " + dsd.ActivateScan(0));
+				global::System.Console.WriteLine("GetImageStatus: " + dsd.GetImageStatus());
+				global::System.Console.WriteLine("GetImageId: " + dsd.GetImageId());
+				global::System.Console.WriteLine("GetImageSize: " + dsd.GetImageSize());
+				global::System.Console.WriteLine("GetPixelRange: " + dsd.GetPixelRange());
+				global::System.Console.WriteLine("GetImageFormat: " + dsd.GetImageFormat());
+				global::System.Console.WriteLine("GetImageParms: " + dsd.GetImageParms());
+				global::System.Console.WriteLine("DiscardImage: " + dsd.DiscardImage());
+			}
+			global::System.Console.WriteLine("GetScannerLabel: " + dsd.GetScannerLabel());
+			global::System.Console.WriteLine("GetScannerVersion: " + dsd.GetScannerVersion());
+			global::System.Console.WriteLine("GetDeviceSerialNumber: " + dsd.GetDeviceSerialNumber());
+			global::System.Console.WriteLine("GetScannerStatus: " + dsd.GetScannerStatus());
+			global::System.Console.WriteLine("CloseScanner: " + dsd.CloseScanner());
+			global::System.Console.WriteLine("GetScannerStatus: " + dsd.GetScannerStatus());
+			return 0;
+		}
+	}
+}
