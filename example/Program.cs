@@ -23,6 +23,18 @@ namespace DsdExample
 			int scans = int.Parse(args[3]);
 
 			global::DSDLib.Dsd dsd = new global::DSDLib.Dsd();
+			// Mono does not route dsd.EndOfImage += ... to the event provider as .NET Framework
+			// does, so this takes the runtime's step: create the provider that
+			// _DDsdEvents_Event's attribute names, with the control as its container.
+			global::System.Runtime.InteropServices.ComEventInterfaceAttribute eventInterface = (global::System.Runtime.InteropServices.ComEventInterfaceAttribute)global::System.Attribute.GetCustomAttribute(typeof(global::DSDLib._DDsdEvents_Event), typeof(global::System.Runtime.InteropServices.ComEventInterfaceAttribute));
+			global::DSDLib._DDsdEvents_Event events = (global::DSDLib._DDsdEvents_Event)global::System.Activator.CreateInstance(eventInterface.EventProvider, global::System.Reflection.BindingFlags.Instance | global::System.Reflection.BindingFlags.NonPublic | global::System.Reflection.BindingFlags.Public, null, new object[] { dsd }, null);
+			global::DSDLib._DDsdEvents_EndOfImageEventHandler onEndOfImage = scanStatus => global::System.Console.WriteLine("  event EndOfImage: scanStatus=" + scanStatus);
+			global::DSDLib._DDsdEvents_StatusEventEventHandler onStatus = scannerStatus => global::System.Console.WriteLine("  event StatusEvent: scannerStatus=" + scannerStatus);
+			global::DSDLib._DDsdEvents_MCStatusEventEventHandler onMCStatus = (lEventParam, cEventParamStr) => global::System.Console.WriteLine("  event MCStatusEvent: " + lEventParam + " " + cEventParamStr);
+			events.EndOfImage += onEndOfImage;
+			events.StatusEvent += onStatus;
+			events.MCStatusEvent += onMCStatus;
+
 			global::System.Console.WriteLine("OpenScanner: " + dsd.OpenScanner(1, 0, imageStore));
 			global::System.Console.WriteLine("SetImageStore: " + dsd.SetImageStore(imageStore));
 			global::System.Console.WriteLine("GetImageStore: " + dsd.GetImageStore());
@@ -47,6 +59,9 @@ namespace DsdExample
 			global::System.Console.WriteLine("GetScannerStatus: " + dsd.GetScannerStatus());
 			global::System.Console.WriteLine("CloseScanner: " + dsd.CloseScanner());
 			global::System.Console.WriteLine("GetScannerStatus: " + dsd.GetScannerStatus());
+			events.EndOfImage -= onEndOfImage;
+			events.StatusEvent -= onStatus;
+			events.MCStatusEvent -= onMCStatus;
 			return 0;
 		}
 	}
