@@ -59,9 +59,11 @@ namespace DsdExample
 			global::System.Console.WriteLine("GetScannerStatus: " + dsd.GetScannerStatus());
 			global::System.Console.WriteLine("CloseScanner: " + dsd.CloseScanner());
 			global::System.Console.WriteLine("GetScannerStatus: " + dsd.GetScannerStatus());
-			events.EndOfImage -= onEndOfImage;
-			events.StatusEvent -= onStatus;
-			events.MCStatusEvent -= onMCStatus;
+			// The runtime's part of releasing the control: Dispose the provider, which unadvises
+			// every handler still added, then release the control itself.
+			((global::System.IDisposable)events).Dispose();
+			global::System.Console.WriteLine("Dispose: done");
+			global::System.Console.WriteLine("ReleaseComObject: " + global::System.Runtime.InteropServices.Marshal.ReleaseComObject(dsd));
 			return 0;
 		}
 	}

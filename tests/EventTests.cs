@@ -100,6 +100,19 @@ namespace DSDLib.Tests
 		}
 
 		[global::Xunit.Fact]
+		public void DisposeUnadvisesEveryHandlerStillAdded()
+		{
+			this.events.EndOfImage += this.OnEndOfImage;
+			this.events.StatusEvent += this.OnStatus;
+			this.events.MCStatusEvent += this.OnMCStatus;
+			((global::System.IDisposable)this.events).Dispose();
+			this.dsd.CloseScanner();
+			this.dsd.OpenScanner(1, 0, "/tmp/work");
+			this.dsd.ActivateScan(0);
+			global::Xunit.Assert.Empty(this.calls);
+		}
+
+		[global::Xunit.Fact]
 		public void AddingAfterTheLastRemoveWorksAgain()
 		{
 			this.events.EndOfImage += this.OnEndOfImage;
