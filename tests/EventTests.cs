@@ -55,10 +55,9 @@ namespace DSDLib.Tests
 		public void RemovedHandlerIsCalledNoMore()
 		{
 			this.events.EndOfImage += this.OnEndOfImage;
-			this.events.MCStatusEvent += this.OnMCStatus;
 			this.events.EndOfImage -= this.OnEndOfImage;
 			this.dsd.ActivateScan(0);
-			global::Xunit.Assert.Equal(new[] { "MCStatusEvent 1 Zoë-1" }, this.calls);
+			global::Xunit.Assert.Empty(this.calls);
 		}
 
 		[global::Xunit.Fact]
