@@ -5,8 +5,8 @@ namespace DSDLib
 	/// Hidden, interface-only class that the connection point calls back into; one instance exists
 	/// per subscribed handler.
 	/// </summary>
-	[global::System.Runtime.InteropServices.TypeLibTypeAttribute((global::System.Int16)((global::System.Runtime.InteropServices.TypeLibTypeFlags)((global::System.Runtime.InteropServices.TypeLibTypeFlags)global::System.Runtime.InteropServices.TypeLibTypeFlags.FHidden)))]
-	[global::System.Runtime.InteropServices.ClassInterfaceAttribute((global::System.Runtime.InteropServices.ClassInterfaceType)((global::System.Runtime.InteropServices.ClassInterfaceType)global::System.Runtime.InteropServices.ClassInterfaceType.None))]
+	[global::System.Runtime.InteropServices.TypeLibTypeAttribute((global::System.Int16)global::System.Runtime.InteropServices.TypeLibTypeFlags.FHidden)]
+	[global::System.Runtime.InteropServices.ClassInterfaceAttribute(global::System.Runtime.InteropServices.ClassInterfaceType.None)]
 	public sealed class _DDsdEvents_SinkHelper : global::DSDLib._DDsdEvents
 	{
 		/// <summary>
@@ -389,9 +389,9 @@ namespace DSDLib
 	/// </summary>
 	[global::System.Runtime.InteropServices.ComImportAttribute()]
 	[global::System.Runtime.InteropServices.GuidAttribute("F56A37C5-7049-11D0-9A3F-00C095ED7DD4")]
-	[global::System.Runtime.InteropServices.ClassInterfaceAttribute((global::System.Runtime.InteropServices.ClassInterfaceType)((global::System.Runtime.InteropServices.ClassInterfaceType)global::System.Runtime.InteropServices.ClassInterfaceType.None))]
+	[global::System.Runtime.InteropServices.ClassInterfaceAttribute(global::System.Runtime.InteropServices.ClassInterfaceType.None)]
 	[global::System.Runtime.InteropServices.TypeLibTypeAttribute((global::System.Int16)(global::System.Runtime.InteropServices.TypeLibTypeFlags.FCanCreate | global::System.Runtime.InteropServices.TypeLibTypeFlags.FControl))]
-	[global::System.Runtime.InteropServices.ComSourceInterfacesAttribute((System.String)"DSDLib._DDsdEvents\0\0")]
+	[global::System.Runtime.InteropServices.ComSourceInterfacesAttribute("DSDLib._DDsdEvents\0\0")]
 	public class DsdClass : global::DSDLib._DDsd, global::DSDLib.Dsd, global::DSDLib._DDsdEvents_Event
 	{
 		/// <summary>
@@ -400,7 +400,7 @@ namespace DSDLib
 		/// </summary>
 		[global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
 		[global::System.Runtime.InteropServices.DispIdAttribute(1)]
-		public virtual extern int OpenScanner(int scannertype, int options, [global::System.Runtime.InteropServices.MarshalAsAttribute((global::System.Runtime.InteropServices.UnmanagedType)((global::System.Runtime.InteropServices.UnmanagedType)global::System.Runtime.InteropServices.UnmanagedType.BStr))] string workDir);
+		public virtual extern int OpenScanner(int scannertype, int options, [global::System.Runtime.InteropServices.MarshalAsAttribute(global::System.Runtime.InteropServices.UnmanagedType.BStr)] string workDir);
 
 		[global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
 		[global::System.Runtime.InteropServices.DispIdAttribute(2)]
@@ -416,16 +416,16 @@ namespace DSDLib
 
 		[global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
 		[global::System.Runtime.InteropServices.DispIdAttribute(5)]
-		[return: global::System.Runtime.InteropServices.MarshalAsAttribute((global::System.Runtime.InteropServices.UnmanagedType)((global::System.Runtime.InteropServices.UnmanagedType)global::System.Runtime.InteropServices.UnmanagedType.BStr))]
+		[return: global::System.Runtime.InteropServices.MarshalAsAttribute(global::System.Runtime.InteropServices.UnmanagedType.BStr)]
 		public virtual extern string GetScannerLabel();
 
 		[global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
 		[global::System.Runtime.InteropServices.DispIdAttribute(6)]
-		public virtual extern int SetImageStore([global::System.Runtime.InteropServices.MarshalAsAttribute((global::System.Runtime.InteropServices.UnmanagedType)((global::System.Runtime.InteropServices.UnmanagedType)global::System.Runtime.InteropServices.UnmanagedType.BStr))] string imageStore);
+		public virtual extern int SetImageStore([global::System.Runtime.InteropServices.MarshalAsAttribute(global::System.Runtime.InteropServices.UnmanagedType.BStr)] string imageStore);
 
 		[global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
 		[global::System.Runtime.InteropServices.DispIdAttribute(7)]
-		[return: global::System.Runtime.InteropServices.MarshalAsAttribute((global::System.Runtime.InteropServices.UnmanagedType)((global::System.Runtime.InteropServices.UnmanagedType)global::System.Runtime.InteropServices.UnmanagedType.BStr))]
+		[return: global::System.Runtime.InteropServices.MarshalAsAttribute(global::System.Runtime.InteropServices.UnmanagedType.BStr)]
 		public virtual extern string GetImageStore();
 
 		[global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
@@ -477,17 +477,17 @@ namespace DSDLib
 
 		[global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
 		[global::System.Runtime.InteropServices.DispIdAttribute(19)]
-		[return: global::System.Runtime.InteropServices.MarshalAsAttribute((global::System.Runtime.InteropServices.UnmanagedType)((global::System.Runtime.InteropServices.UnmanagedType)global::System.Runtime.InteropServices.UnmanagedType.BStr))]
+		[return: global::System.Runtime.InteropServices.MarshalAsAttribute(global::System.Runtime.InteropServices.UnmanagedType.BStr)]
 		public virtual extern string GetImageId();
 
 		[global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
 		[global::System.Runtime.InteropServices.DispIdAttribute(20)]
-		[return: global::System.Runtime.InteropServices.MarshalAsAttribute((global::System.Runtime.InteropServices.UnmanagedType)((global::System.Runtime.InteropServices.UnmanagedType)global::System.Runtime.InteropServices.UnmanagedType.BStr))]
+		[return: global::System.Runtime.InteropServices.MarshalAsAttribute(global::System.Runtime.InteropServices.UnmanagedType.BStr)]
 		public virtual extern string GetImageParms();
 
 		[global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
 		[global::System.Runtime.InteropServices.DispIdAttribute(21)]
-		[return: global::System.Runtime.InteropServices.MarshalAsAttribute((global::System.Runtime.InteropServices.UnmanagedType)((global::System.Runtime.InteropServices.UnmanagedType)global::System.Runtime.InteropServices.UnmanagedType.BStr))]
+		[return: global::System.Runtime.InteropServices.MarshalAsAttribute(global::System.Runtime.InteropServices.UnmanagedType.BStr)]
 		public virtual extern string GetDeviceSerialNumber();
 
 		[global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
@@ -496,7 +496,7 @@ namespace DSDLib
 
 		[global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
 		[global::System.Runtime.InteropServices.DispIdAttribute(23)]
-		public virtual extern int SetPatientName([global::System.Runtime.InteropServices.MarshalAsAttribute((global::System.Runtime.InteropServices.UnmanagedType)((global::System.Runtime.InteropServices.UnmanagedType)global::System.Runtime.InteropServices.UnmanagedType.BStr))] string patientName);
+		public virtual extern int SetPatientName([global::System.Runtime.InteropServices.MarshalAsAttribute(global::System.Runtime.InteropServices.UnmanagedType.BStr)] string patientName);
 
 		/// <summary>
 		/// The events have no bodies here: the runtime routes them to the event provider named by
@@ -542,7 +542,7 @@ namespace DSDLib
 	public delegate void _DDsdEvents_EndOfImageEventHandler(int scanStatus);
 
 	[global::System.Runtime.InteropServices.ComVisibleAttribute(false)]
-	public delegate void _DDsdEvents_MCStatusEventEventHandler(int lEventParam, [global::System.Runtime.InteropServices.MarshalAsAttribute((global::System.Runtime.InteropServices.UnmanagedType)((global::System.Runtime.InteropServices.UnmanagedType)global::System.Runtime.InteropServices.UnmanagedType.BStr))] string cEventParamStr);
+	public delegate void _DDsdEvents_MCStatusEventEventHandler(int lEventParam, [global::System.Runtime.InteropServices.MarshalAsAttribute(global::System.Runtime.InteropServices.UnmanagedType.BStr)] string cEventParamStr);
 
 	[global::System.Runtime.InteropServices.ComVisibleAttribute(false)]
 	public delegate void _DDsdEvents_StatusEventEventHandler(int scannerStatus);
@@ -554,12 +554,12 @@ namespace DSDLib
 	[global::System.Runtime.InteropServices.GuidAttribute("F56A37C3-7049-11D0-9A3F-00C095ED7DD4")]
 	[global::System.Runtime.InteropServices.TypeLibTypeAttribute((global::System.Int16)(global::System.Runtime.InteropServices.TypeLibTypeFlags.FHidden | global::System.Runtime.InteropServices.TypeLibTypeFlags.FDispatchable))]
 	[global::System.Runtime.InteropServices.ComImportAttribute()]
-	[global::System.Runtime.InteropServices.InterfaceTypeAttribute((global::System.Runtime.InteropServices.ComInterfaceType)((global::System.Runtime.InteropServices.ComInterfaceType)global::System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIDispatch))]
+	[global::System.Runtime.InteropServices.InterfaceTypeAttribute(global::System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIDispatch)]
 	public interface _DDsd
 	{
 		[global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
 		[global::System.Runtime.InteropServices.DispIdAttribute(1)]
-		int OpenScanner(int scannertype, int options, [global::System.Runtime.InteropServices.MarshalAsAttribute((global::System.Runtime.InteropServices.UnmanagedType)((global::System.Runtime.InteropServices.UnmanagedType)global::System.Runtime.InteropServices.UnmanagedType.BStr))] string workDir);
+		int OpenScanner(int scannertype, int options, [global::System.Runtime.InteropServices.MarshalAsAttribute(global::System.Runtime.InteropServices.UnmanagedType.BStr)] string workDir);
 
 		[global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
 		[global::System.Runtime.InteropServices.DispIdAttribute(2)]
@@ -575,16 +575,16 @@ namespace DSDLib
 
 		[global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
 		[global::System.Runtime.InteropServices.DispIdAttribute(5)]
-		[return: global::System.Runtime.InteropServices.MarshalAsAttribute((global::System.Runtime.InteropServices.UnmanagedType)((global::System.Runtime.InteropServices.UnmanagedType)global::System.Runtime.InteropServices.UnmanagedType.BStr))]
+		[return: global::System.Runtime.InteropServices.MarshalAsAttribute(global::System.Runtime.InteropServices.UnmanagedType.BStr)]
 		string GetScannerLabel();
 
 		[global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
 		[global::System.Runtime.InteropServices.DispIdAttribute(6)]
-		int SetImageStore([global::System.Runtime.InteropServices.MarshalAsAttribute((global::System.Runtime.InteropServices.UnmanagedType)((global::System.Runtime.InteropServices.UnmanagedType)global::System.Runtime.InteropServices.UnmanagedType.BStr))] string imageStore);
+		int SetImageStore([global::System.Runtime.InteropServices.MarshalAsAttribute(global::System.Runtime.InteropServices.UnmanagedType.BStr)] string imageStore);
 
 		[global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
 		[global::System.Runtime.InteropServices.DispIdAttribute(7)]
-		[return: global::System.Runtime.InteropServices.MarshalAsAttribute((global::System.Runtime.InteropServices.UnmanagedType)((global::System.Runtime.InteropServices.UnmanagedType)global::System.Runtime.InteropServices.UnmanagedType.BStr))]
+		[return: global::System.Runtime.InteropServices.MarshalAsAttribute(global::System.Runtime.InteropServices.UnmanagedType.BStr)]
 		string GetImageStore();
 
 		[global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
@@ -633,17 +633,17 @@ namespace DSDLib
 
 		[global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
 		[global::System.Runtime.InteropServices.DispIdAttribute(19)]
-		[return: global::System.Runtime.InteropServices.MarshalAsAttribute((global::System.Runtime.InteropServices.UnmanagedType)((global::System.Runtime.InteropServices.UnmanagedType)global::System.Runtime.InteropServices.UnmanagedType.BStr))]
+		[return: global::System.Runtime.InteropServices.MarshalAsAttribute(global::System.Runtime.InteropServices.UnmanagedType.BStr)]
 		string GetImageId();
 
 		[global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
 		[global::System.Runtime.InteropServices.DispIdAttribute(20)]
-		[return: global::System.Runtime.InteropServices.MarshalAsAttribute((global::System.Runtime.InteropServices.UnmanagedType)((global::System.Runtime.InteropServices.UnmanagedType)global::System.Runtime.InteropServices.UnmanagedType.BStr))]
+		[return: global::System.Runtime.InteropServices.MarshalAsAttribute(global::System.Runtime.InteropServices.UnmanagedType.BStr)]
 		string GetImageParms();
 
 		[global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
 		[global::System.Runtime.InteropServices.DispIdAttribute(21)]
-		[return: global::System.Runtime.InteropServices.MarshalAsAttribute((global::System.Runtime.InteropServices.UnmanagedType)((global::System.Runtime.InteropServices.UnmanagedType)global::System.Runtime.InteropServices.UnmanagedType.BStr))]
+		[return: global::System.Runtime.InteropServices.MarshalAsAttribute(global::System.Runtime.InteropServices.UnmanagedType.BStr)]
 		string GetDeviceSerialNumber();
 
 		[global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
@@ -652,7 +652,7 @@ namespace DSDLib
 
 		[global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
 		[global::System.Runtime.InteropServices.DispIdAttribute(23)]
-		int SetPatientName([global::System.Runtime.InteropServices.MarshalAsAttribute((global::System.Runtime.InteropServices.UnmanagedType)((global::System.Runtime.InteropServices.UnmanagedType)global::System.Runtime.InteropServices.UnmanagedType.BStr))] string patientName);
+		int SetPatientName([global::System.Runtime.InteropServices.MarshalAsAttribute(global::System.Runtime.InteropServices.UnmanagedType.BStr)] string patientName);
 	}
 
 	/// <summary>
@@ -661,7 +661,7 @@ namespace DSDLib
 	/// </summary>
 	[global::System.Runtime.InteropServices.GuidAttribute("F56A37C4-7049-11D0-9A3F-00C095ED7DD4")]
 	[global::System.Runtime.InteropServices.TypeLibTypeAttribute((global::System.Int16)global::System.Runtime.InteropServices.TypeLibTypeFlags.FDispatchable)]
-	[global::System.Runtime.InteropServices.InterfaceTypeAttribute((global::System.Runtime.InteropServices.ComInterfaceType)((global::System.Runtime.InteropServices.ComInterfaceType)global::System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIDispatch))]
+	[global::System.Runtime.InteropServices.InterfaceTypeAttribute(global::System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIDispatch)]
 	[global::System.Runtime.InteropServices.ComImportAttribute()]
 	public interface _DDsdEvents
 	{
@@ -675,6 +675,6 @@ namespace DSDLib
 
 		[global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
 		[global::System.Runtime.InteropServices.DispIdAttribute(3)]
-		void MCStatusEvent(int lEventParam, [global::System.Runtime.InteropServices.MarshalAsAttribute((global::System.Runtime.InteropServices.UnmanagedType)((global::System.Runtime.InteropServices.UnmanagedType)global::System.Runtime.InteropServices.UnmanagedType.BStr))] string cEventParamStr);
+		void MCStatusEvent(int lEventParam, [global::System.Runtime.InteropServices.MarshalAsAttribute(global::System.Runtime.InteropServices.UnmanagedType.BStr)] string cEventParamStr);
 	}
 }
