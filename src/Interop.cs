@@ -90,13 +90,10 @@ namespace DSDLib
 		{
 			// Connection-point lookup runs lazily on the first handler added, so a provider with
 			// no subscribers never touches the container's connection points.
-			global::System.Runtime.InteropServices.ComTypes.IConnectionPoint rcpOut = null;
-			// Event interface IID passed to FindConnectionPoint; it must match the Guid on
-			// _DDsdEvents, or the container finds no connection point and the cast below yields
-			// null.
-			global::System.Guid iid = new global::System.Guid(new byte[] { 196, 55, 106, 245, 73, 112, 208, 17, 154, 63, 0, 192, 149, 237, 125, 212 });
-			this.m_ConnectionPointContainer.FindConnectionPoint(ref iid, out rcpOut);
-			this.m_ConnectionPoint = (global::System.Runtime.InteropServices.ComTypes.IConnectionPoint)rcpOut;
+			// Event interface IID passed to FindConnectionPoint: the Guid on _DDsdEvents, the
+			// source interface whose connection point the container holds.
+			global::System.Guid iid = typeof(global::DSDLib._DDsdEvents).GUID;
+			this.m_ConnectionPointContainer.FindConnectionPoint(ref iid, out this.m_ConnectionPoint);
 			this.m_aEventSinkHelpers = new global::System.Collections.ArrayList();
 		}
 
@@ -120,11 +117,9 @@ namespace DSDLib
 					// Each subscribed delegate gets its own sink and its own Advise cookie, so
 					// adding the same delegate twice makes the device call it twice.
 					global::DSDLib._DDsdEvents_SinkHelper sinkHelper = new global::DSDLib._DDsdEvents_SinkHelper();
-					int cookie = 0;
 					// Advise runs before the sink is recorded; if Advise throws, nothing is added
 					// to the list and the lock is still released by the finally block.
-					this.m_ConnectionPoint.Advise(sinkHelper, out cookie);
-					sinkHelper.m_dwCookie = cookie;
+					this.m_ConnectionPoint.Advise(sinkHelper, out sinkHelper.m_dwCookie);
 					sinkHelper.m_EndOfImageDelegate = value;
 					this.m_aEventSinkHelpers.Add(sinkHelper);
 				}
@@ -154,7 +149,7 @@ namespace DSDLib
 								// Sinks made for the other two events hold null here and are
 								// skipped, so one event's remove never unadvises another event's
 								// sink.
-								if (sinkHelper.m_EndOfImageDelegate != null && ((global::System.Delegate)sinkHelper.m_EndOfImageDelegate).Equals(value))
+								if (sinkHelper.m_EndOfImageDelegate != null && sinkHelper.m_EndOfImageDelegate.Equals(value))
 								{
 									// The sink leaves the list before Unadvise; if Unadvise
 									// throws, the sink is already gone and its cookie can no
@@ -200,9 +195,7 @@ namespace DSDLib
 						this.Init();
 					}
 					global::DSDLib._DDsdEvents_SinkHelper sinkHelper = new global::DSDLib._DDsdEvents_SinkHelper();
-					int cookie = 0;
-					this.m_ConnectionPoint.Advise(sinkHelper, out cookie);
-					sinkHelper.m_dwCookie = cookie;
+					this.m_ConnectionPoint.Advise(sinkHelper, out sinkHelper.m_dwCookie);
 					sinkHelper.m_StatusEventDelegate = value;
 					this.m_aEventSinkHelpers.Add(sinkHelper);
 				}
@@ -229,7 +222,7 @@ namespace DSDLib
 								global::DSDLib._DDsdEvents_SinkHelper sinkHelper = (global::DSDLib._DDsdEvents_SinkHelper)this.m_aEventSinkHelpers[index];
 								// Only sinks made for StatusEvent carry this delegate; sinks for
 								// the other events are skipped.
-								if (sinkHelper.m_StatusEventDelegate != null && ((global::System.Delegate)sinkHelper.m_StatusEventDelegate).Equals(value))
+								if (sinkHelper.m_StatusEventDelegate != null && sinkHelper.m_StatusEventDelegate.Equals(value))
 								{
 									// Removing from the list happens before Unadvise, so a failing
 									// Unadvise still leaves the sink out of the list.
@@ -270,9 +263,7 @@ namespace DSDLib
 						this.Init();
 					}
 					global::DSDLib._DDsdEvents_SinkHelper sinkHelper = new global::DSDLib._DDsdEvents_SinkHelper();
-					int cookie = 0;
-					this.m_ConnectionPoint.Advise(sinkHelper, out cookie);
-					sinkHelper.m_dwCookie = cookie;
+					this.m_ConnectionPoint.Advise(sinkHelper, out sinkHelper.m_dwCookie);
 					sinkHelper.m_MCStatusEventDelegate = value;
 					this.m_aEventSinkHelpers.Add(sinkHelper);
 				}
@@ -299,7 +290,7 @@ namespace DSDLib
 								global::DSDLib._DDsdEvents_SinkHelper sinkHelper = (global::DSDLib._DDsdEvents_SinkHelper)this.m_aEventSinkHelpers[index];
 								// Only sinks made for MCStatusEvent match; the null check skips
 								// sinks that forward other events.
-								if (sinkHelper.m_MCStatusEventDelegate != null && ((global::System.Delegate)sinkHelper.m_MCStatusEventDelegate).Equals(value))
+								if (sinkHelper.m_MCStatusEventDelegate != null && sinkHelper.m_MCStatusEventDelegate.Equals(value))
 								{
 									this.m_aEventSinkHelpers.RemoveAt(index);
 									this.m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
@@ -656,7 +647,7 @@ namespace DSDLib
 	}
 
 	/// <summary>
-	/// Source interface for the events. The Guid here is the IID that Init passes as bytes when it
+	/// Source interface for the events. The Guid here is the IID that Init passes when it
 	/// looks up the connection point.
 	/// </summary>
 	[global::System.Runtime.InteropServices.GuidAttribute("F56A37C4-7049-11D0-9A3F-00C095ED7DD4")]
