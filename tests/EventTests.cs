@@ -52,15 +52,6 @@ namespace DSDLib.Tests
 		}
 
 		[global::Xunit.Fact]
-		public void RemovedHandlerIsCalledNoMore()
-		{
-			this.events.EndOfImage += this.OnEndOfImage;
-			this.events.EndOfImage -= this.OnEndOfImage;
-			this.dsd.ActivateScan(0);
-			global::Xunit.Assert.Empty(this.calls);
-		}
-
-		[global::Xunit.Fact]
 		public void RemovingAHandlerNeverAddedChangesNothing()
 		{
 			this.events.EndOfImage -= this.OnEndOfImage;
@@ -112,10 +103,12 @@ namespace DSDLib.Tests
 		}
 
 		[global::Xunit.Fact]
-		public void AddingAfterTheLastRemoveWorksAgain()
+		public void RemovedHandlerIsCalledNoMoreUntilAddedAgain()
 		{
 			this.events.EndOfImage += this.OnEndOfImage;
 			this.events.EndOfImage -= this.OnEndOfImage;
+			this.dsd.ActivateScan(0);
+			global::Xunit.Assert.Empty(this.calls);
 			this.events.EndOfImage += this.OnEndOfImage;
 			this.dsd.ActivateScan(0);
 			global::Xunit.Assert.Equal(new[] { "EndOfImage 0" }, this.calls);
