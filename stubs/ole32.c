@@ -58,8 +58,8 @@ typedef struct Control {
 	void **container_vtbl;  /* IConnectionPointContainer */
 	void **point_vtbl;      /* IConnectionPoint, the one for _DDsdEvents */
 	uint32_t refs;
-	int open, scanner_type, options;
-	Text work_dir, image_store, patient_name;
+	int open, scanner_type;
+	Text image_store, patient_name;
 	int pixel_size, image_format, image_count, image_waiting;
 	Sink *sinks;
 	uint32_t sink_count, next_cookie;
@@ -184,7 +184,6 @@ static uint32_t release(Control *c)
 		for (i = 0; i < c->sink_count; i++)
 			CALL(c->sinks[i].sink, 2, RefFn)(c->sinks[i].sink);
 		free(c->sinks);
-		free(c->work_dir.units);
 		free(c->image_store.units);
 		free(c->patient_name.units);
 		free(c);
@@ -213,9 +212,9 @@ static void set_open(Control *c, int open)
 static int OpenScanner(void *self, int scanner_type, int options, BSTR work_dir)
 {
 	DEVICE;
+	(void)options;
+	(void)work_dir;
 	c->scanner_type = scanner_type;
-	c->options = options;
-	text_set_bstr(&c->work_dir, work_dir);
 	set_open(c, 1);
 	return 0;
 }
